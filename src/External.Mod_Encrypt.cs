@@ -186,7 +186,7 @@ namespace NorsaRio
 
 			if (data.Trim().Length == 0) { return string.Empty; }
 
-			if (_ps_encrypt != "1") { return data; }
+			if (_ps_encrypt != "1" && _ps_encrypt_inten == 0) { return data; }
 
             if (_ps_pwdoneway == "1" && OneWayKey == 1) 
 			{

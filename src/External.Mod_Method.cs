@@ -25,7 +25,7 @@ namespace NorsaRio
                     switch (xInt)
 					{
 						case ".": rtn = rtn + xInt; break;
-						case "-": rtn = rtn + xInt; break;
+						case "-": if (rtn == null) rtn = rtn + xInt; break;
 						case "0": rtn = rtn + xInt; break;
 						case "1": rtn = rtn + xInt; break;
 						case "2": rtn = rtn + xInt; break;
@@ -75,7 +75,7 @@ namespace NorsaRio
 			}
 			else
 			{
-				rtn = Convert.ToInt32(GetNumber(rev_data));
+				rtn = Convert.ToInt32(Convert.ToDecimal(GetNumber(rev_data)));
 			}
 			return rtn;
 		}
@@ -208,6 +208,10 @@ namespace NorsaRio
 				ret = GetNumber(rev_data);
 			}
 
+			if (ret == null)
+			{
+				ret = "0";
+			}
 			if (ret.Contains("."))
 			{
 				ret = SubString(ret, 0, ret.IndexOf("."));
@@ -398,7 +402,7 @@ namespace NorsaRio
 				{
 					jj++;
 				}
-				ss = ss + Convert.ToByte(Convert.ToChar(s.Substring(bk, 1)));
+				ss = ss + (Convert.ToChar(s.Substring(bk, 1)) > 'z' ? 2 : 1);
 
                 if (isLog && ss >= 4000 && s.Substring(bk, 1) != " ") 
                 {
@@ -431,12 +435,12 @@ namespace NorsaRio
 			{
 				if (ss >= num) break;
 				if (Convert.ToChar(s.Substring(bk, 1)) > 'z') { jj++; }
-				ss += Convert.ToByte(Convert.ToChar(s.Substring(bk, 1)));
+				ss += (Convert.ToChar(s.Substring(bk, 1)) > 'z' ? 2 : 1);
 			}
 
 			string ajNull = "";
 			st = ajNull.PadLeft(num, ' ') + s.Trim();
-			st = st.Substring(num - jj);
+			st = st.Substring(st.Length - (num - jj));
 
 			return st;
 		}
@@ -457,7 +461,7 @@ namespace NorsaRio
 			int i = 0;
 
 			for (i = 0; i < inStr.Length; i++) { dex = dex + sStr; }
-			for (i = 12; i > dex.Length; i--)
+			for (i = tLen; i > dex.Length; i--)
 			{
 				dex2 = dex2 + eStr;
 			}
@@ -667,7 +671,7 @@ namespace NorsaRio
             string juNo = pJuno.Trim();
             if (pJuno.Trim().Length != 13)
             {
-                return true;
+                return false;
             }
 
             string pattern = @"\d{6}[1234]\d{6}";

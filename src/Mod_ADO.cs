@@ -129,12 +129,12 @@ namespace NorsaRio
                     catch (Exception ex)
                     {
                         if (isView == 0)
-                            throw new Exception("에러: " + ex.Message);
+                            throw new Exception("에러: " + ex.Message, ex);
                     }
                     com = null;
                 }//if
             }//try
-            catch
+            catch (Exception e) when (e.InnerException == null)
             {
                 throw new Exception("서버와의 네트워크가 끊겼습니다. 재접속 합니다.");
             }
@@ -294,18 +294,18 @@ namespace NorsaRio
             //ODBC 함수 구문({fn length}, {fn substring})을 DB 함수 구문으로 바꾼다
             strSQL = tmpTxt.Trim();
 
-            string pattern = "\\{fn length(.*)\\}";
+            string pattern = "\\{fn length(.*?)\\}";
             Regex reg = new Regex(pattern, RegexOptions.IgnoreCase);
 
-            if (reg.IsMatch(tmpTxt))
-                strSQL = reg.Replace(tmpTxt, "length" + reg.Match(tmpTxt).Groups[1]);
+            if (reg.IsMatch(strSQL))
+                strSQL = reg.Replace(strSQL, "length$1");
 
             reg = null;
 
-            pattern = "\\{fn substring(.*)\\}";
+            pattern = "\\{fn substring(.*?)\\}";
             reg = new Regex(pattern, RegexOptions.IgnoreCase);
-            if (reg.IsMatch(tmpTxt))
-                strSQL = reg.Replace(tmpTxt, "substring" + reg.Match(tmpTxt).Groups[1]);
+            if (reg.IsMatch(strSQL))
+                strSQL = reg.Replace(strSQL, "substr$1");
             return strSQL;
 
         }
@@ -317,10 +317,10 @@ namespace NorsaRio
 
             if (find == null)
                 tmp = " ";
-            else if ((find as string).Equals(""))
+            else if (find.ToString().Equals(""))
                 tmp = " ";
             else
-                tmp = (find as string).Trim();
+                tmp = find.ToString().Trim();
 
             return tmp;
         }
@@ -349,7 +349,7 @@ namespace NorsaRio
                     if (_dbType == 3)
                         rsting = pFieldName + " varchar2 (" + pFieldLength + ") default ' ' not null, ";
                     else
-                        rsting = pFieldName + " Text (" + pFieldLength + ") not null, ";
+                        rsting = pFieldName + " char (" + pFieldLength + ") not null, ";
                     break;
                 case "INTEGER":
                     if (_dbType == 3)
@@ -431,7 +431,7 @@ namespace NorsaRio
         {
             bool isNext = true;
             string sSQL = string.Empty;
-            DbConnection conn = null;
+            DbConnection conn = CN as DbConnection;
             DbCommand com = null;
 
             if (isCn == 0)
@@ -490,7 +490,7 @@ namespace NorsaRio
 
             try
             {
-                sSQL = "select * from seq where sequence_name = '" + pSeqName.Trim().ToLower().Replace("'", "''") + "'";
+                sSQL = "select * from seq where sequence_name = '" + pSeqName.Trim().ToUpper().Replace("'", "''") + "'";
 
                 if (conn.State.ToString() == "Open" && com != null)
                 {
@@ -498,7 +498,7 @@ namespace NorsaRio
                     com.CommandTimeout = 150;
                     com.CommandText = sSQL;
 
-                    com.ExecuteNonQuery();
+                    isNext = com.ExecuteScalar() != null;
                 }
             }
             catch
@@ -574,7 +574,7 @@ namespace NorsaRio
 
         public string addLQt(string text)
         {
-            return text.Trim() + "'";
+            return "'" + text.Trim();
         }
 
         public string addRQt(string text)
@@ -686,6 +686,7 @@ namespace NorsaRio
             query = "alter table " + tableName + " add ";
 
             query = this.CSqlField(query.ToString(), columnName, type, Convert.ToInt16(size), false);
+            ExecuteCN(query.TrimEnd(','));
         }
 
         public string GetSQLPlus()

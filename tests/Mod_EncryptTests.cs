@@ -28,6 +28,7 @@ namespace NorsaRio.Tests
             Assert.Equal("Norsa!2026", enc.Encrypt_Data("Norsa!2026", 0, 1));
             Assert.Equal("Norsa!2026", enc.Decrypt_Data("Norsa!2026", 0, 1));
             Assert.Equal("", enc.Encrypt_Data(" "));
+            Assert.Equal("홍길동", enc.Decrypt_Data("홍길동"));
         }
 
         [Fact]
@@ -40,6 +41,10 @@ namespace NorsaRio.Tests
             Assert.Equal(cipher, off.Decrypt_Data(cipher, 1));
 
             Mod_Encrypt inten = _db.Connect("03");
+            string level = inten.Encrypt_Data("홍길동", 2);
+            Assert.NotEqual("홍길동", level);
+            Assert.Equal("홍길동", inten.Decrypt_Data(level, 2));
+            Assert.Equal("홍길동", inten.Encrypt_Data("홍길동", 3));
             Assert.Equal("홍길동", inten.Decrypt_Data(cipher, 2));
             Assert.Equal(cipher, inten.Decrypt_Data(cipher, 3));
             Assert.Equal(cipher, inten.Decrypt_Data(cipher, 0));

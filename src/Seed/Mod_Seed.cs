@@ -105,7 +105,7 @@ namespace NorsaRio.Seed
             }
             catch
             {
-                return Encrypt(cipherText);
+                return cipherText;
             }
         }
 

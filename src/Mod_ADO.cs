@@ -60,7 +60,7 @@ namespace NorsaRio
                 }
                 else if (CN == null || ((DbConnection)CN).State == System.Data.ConnectionState.Closed)
                 {
-                    CN = new System.Data.SqlClient.SqlConnection(_cnstring.ToString());
+                    CN = new System.Data.SqlClient.SqlConnection(_cnstring);
                     ((SqlConnection)CN).Open();
                 }
             }
@@ -74,7 +74,7 @@ namespace NorsaRio
         {
             try
             {
-                Conn.ConnectionString = _cnstring.ToString();
+                Conn.ConnectionString = _cnstring;
                 Conn.Open();
             }
             catch
@@ -231,26 +231,26 @@ namespace NorsaRio
             return result;
         }
 
-        public string Left_Outer_Join(params string[] coMod_sql)
+        public string Left_Outer_Join(params string[] joinFields)
         {
             //원본의 join 문의 코드의 길이 를 구한다.
             string result = string.Empty;
             int count = 0;
 
-            count = coMod_sql.Length;
+            count = joinFields.Length;
 
             if (_dbType == 3)
-                result = " " + coMod_sql[0].Trim() + " = " + coMod_sql[1].Trim() + "(+)";
+                result = " " + joinFields[0].Trim() + " = " + joinFields[1].Trim() + "(+)";
             else
-                result = " " + coMod_sql[0].Trim() + " *= " + coMod_sql[1].Trim();
+                result = " " + joinFields[0].Trim() + " *= " + joinFields[1].Trim();
 
             //나머지 항목을 두 개씩 묶어 조건을 추가한다.
             for (int i = 2; i < count; i = i + 2)
             {
                 if (_dbType == 3)
-                    result = result + " and " + coMod_sql[i].Trim() + " = " + coMod_sql[i + 1].Trim() + "(+)";
+                    result = result + " and " + joinFields[i].Trim() + " = " + joinFields[i + 1].Trim() + "(+)";
                 else
-                    result = result + " and " + coMod_sql[i].Trim() + " *= " + coMod_sql[i + 1].Trim();
+                    result = result + " and " + joinFields[i].Trim() + " *= " + joinFields[i + 1].Trim();
             }
 
             return result;
@@ -685,7 +685,7 @@ namespace NorsaRio
             string query = string.Empty;
             query = "alter table " + tableName + " add ";
 
-            query = this.CSqlField(query.ToString(), columnName, type, Convert.ToInt16(size), false);
+            query = this.CSqlField(query, columnName, type, Convert.ToInt16(size), false);
             ExecuteCN(query.TrimEnd(','));
         }
 
@@ -724,7 +724,7 @@ namespace NorsaRio
 
             for (int k = 0; k < pks.Length; k++)
             {
-                key[k] = dr[pks[k].ColumnName.ToString()];
+                key[k] = dr[pks[k].ColumnName];
             }
 
             DataRow exist_dr = dt.Rows.Find(key);

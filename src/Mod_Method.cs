@@ -69,7 +69,7 @@ namespace NorsaRio
 			{
 				rev_data = "0";
 			}
-			if (rev_data.ToString().Length == 0)
+			if (rev_data.Length == 0)
 			{
 				rtn = 0;
 			}
@@ -88,9 +88,9 @@ namespace NorsaRio
 				rev_data = "0";
 			}
 
-			if (rev_data.ToString().Length == 0)
+			if (rev_data.Length == 0)
 			{
-				rtn = (byte)0;
+				rtn = 0;
 			}
 			else
 			{
@@ -145,12 +145,12 @@ namespace NorsaRio
 			return rtn;
 		}
 
-		public int GetNumI(object rev_date)
+		public int GetNumI(object rev_data)
 		{
 			int rtn = 0;
 			try
 			{
-				rtn = GetNumI(rev_date.ToString());
+				rtn = GetNumI(rev_data.ToString());
 			}
 			catch (NullReferenceException)
 			{
@@ -221,12 +221,12 @@ namespace NorsaRio
 			return rtn;
 		}
 
-		public double GetNumDbl(object rev_date)
+		public double GetNumDbl(object rev_data)
 		{
 			double rtn = 0;
 			try
 			{
-				rtn = GetNumDbl(rev_date.ToString());
+				rtn = GetNumDbl(rev_data.ToString());
 			}
 			catch (NullReferenceException)
 			{
@@ -466,7 +466,7 @@ namespace NorsaRio
 				dex2 = dex2 + eStr;
 			}
 
-			out1 = string.Format("{0:inStr}{1:suffix}", inStr, dex2);
+			out1 = string.Format("{0}{1}", inStr, dex2);
 			return out1;
 		}
 		#endregion
@@ -715,12 +715,11 @@ namespace NorsaRio
         {
             int i, iCheckValue = 0;
             string tempStr = "";
-            Mod_Method mMethod = new Mod_Method();
 
             str = str.Trim().Replace("-", "");
 
             if (str.Trim().Length != 12 && str.Trim().Length != 10) { return false; }
-            if (!mMethod.IsNumeric(str) || str.Trim().Length != 10) { return false; }
+            if (!IsNumeric(str) || str.Trim().Length != 10) { return false; }
 
             for (i = 0; i < 8; i++) { iCheckValue = iCheckValue + Convert.ToInt32(str.Substring(i, 1)) * Convert.ToInt32("13713713".Substring(i, 1)); }
             tempStr = String.Format("{0:00}", Convert.ToInt32(str.Substring(8, 1)) * 5);

@@ -19,7 +19,6 @@ namespace NorsaRio.Seed
         public string Decrypt(string cipherText, string key = "")
         {
             string rs = "";
-            Mod_CBase64 cBas = new Mod_CBase64();
             Mod_SeedEncDec seed = new Mod_SeedEncDec();
             bool bPadding = false;
             bool bOldData = false;
@@ -65,13 +64,13 @@ namespace NorsaRio.Seed
                     if (nPadding > 0 && nPadding <= 16)
                     {
                         int i = 0;
-                        for (i = iDataLen - 1; i > (int)(iDataLen - nPadding); i--)
+                        for (i = iDataLen - 1; i > iDataLen - nPadding; i--)
                         {
                             if (rbBuf[i] != nPadding)
                                 break;
                         }
 
-                        if (i == (int)(iDataLen - nPadding))
+                        if (i == iDataLen - nPadding)
                         {
                             iDataLen -= nPadding;
                             Buffer.BlockCopy(rbBuf, 0, pbData, 0, iDataLen);

@@ -68,8 +68,8 @@ namespace NorsaRio
 
                 if (dt.Rows.Count > 0)
                 {
-                    string hascode = $"{dt.Rows[0]["ENC_CD"].ToString()}";
-                    string has_key = $"{dt.Rows[0]["HAS_CD"].ToString()}";
+                    string hascode = dt.Rows[0]["ENC_CD"].ToString();
+                    string has_key = dt.Rows[0]["HAS_CD"].ToString();
                     if (hascode.Length > 0)
                     {
                         _g_enchashkey = Decrypt(hascode, has_key);
@@ -222,7 +222,6 @@ namespace NorsaRio
 		{
 			int iCheck = 0;
 			int ac = 0;
-			System.Text.ASCIIEncoding ASCII = new System.Text.ASCIIEncoding();
 
 			int _iMiniumPassword = Convert.ToInt32(_p_pwd_length);
 
@@ -312,19 +311,19 @@ namespace NorsaRio
 			{
 				foreach (char c in txtPasswd)
 				{
-					if (Convert.ToChar(c) >= Convert.ToChar(33) && Convert.ToChar(c) <= Convert.ToChar(47))
+					if (c >= Convert.ToChar(33) && c <= Convert.ToChar(47))
 					{
 						ac = ac + 1;
 					}
-					else if (Convert.ToChar(c) >= Convert.ToChar(58) && Convert.ToChar(c) <= Convert.ToChar(64))
+					else if (c >= Convert.ToChar(58) && c <= Convert.ToChar(64))
 					{
 						ac = ac + 1;
 					}
-					else if (Convert.ToChar(c) >= Convert.ToChar(91) && Convert.ToChar(c) <= Convert.ToChar(96))
+					else if (c >= Convert.ToChar(91) && c <= Convert.ToChar(96))
 					{
 						ac = ac + 1;
 					}
-					else if (Convert.ToChar(c) >= Convert.ToChar(123) && Convert.ToChar(c) <= Convert.ToChar(126))
+					else if (c >= Convert.ToChar(123) && c <= Convert.ToChar(126))
 					{
 						ac = ac + 1;
 					}
